@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ActionLiveUI : MonoBehaviour
+{
+    public Text TimeTxt;
+    public Text TimeBackTxt;
+
+	// Use this for initialization
+	void Start () 
+    {
+        RefreshLives();
+	}
+
+    public void RefreshLives()
+    {
+        int livesAmount = RenlatiaLife.UserState.LivesLeft();
+        string timeStr = livesAmount.ToString();
+
+        if (TimeTxt != null)
+        {
+            TimeTxt.text = timeStr;
+        }
+
+        if (TimeBackTxt != null)
+        {
+            TimeBackTxt.text = timeStr;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GroundButtonData
+{
+    public float Times;
+    public DoorLogic DoorRef;
+}

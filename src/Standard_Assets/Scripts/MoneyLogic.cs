@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class MoneyLogic : MonoBehaviour {
+
+    public Animator Anim;
+
+    private LevelContoller _controller;
+
+    private bool _isCollected = false;
+
+    void Start ()
+    {
+        if (_controller == null)
+        {
+            GameObject levelContoller = GameObject.FindGameObjectWithTag("LevelController");
+            _controller = levelContoller.GetComponent<LevelContoller>();
+        }
+    }
+
+	void OnTriggerEnter(Collider other)
+    {
+        if (_isCollected)
+            return;
+
+        HeroMan otherWind = other.gameObject.GetComponent<HeroMan>();
+
+        if (otherWind == null)
+            return;
+
+        _isCollected = true;
+        _controller.OnMoneyCollected();
+
+        float destroyTime = 1;
+        Anim.SetTrigger("Float");
+        Destroy(gameObject, destroyTime);
+    }
+    
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class PrizeTimeLogic : MonoBehaviour
+{
+    public Animator Anim;
+    private LevelContoller _controller;
+    private bool _isCollected = false;
+    public PrizeTimes AddTime = PrizeTimes.Second5;
+
+    void Start ()
+    {
+        if (_controller == null)
+        {
+            GameObject levelContoller = GameObject.FindGameObjectWithTag("LevelController");
+            _controller = levelContoller.GetComponent<LevelContoller>();
+        }
+    }
+
+	void OnTriggerEnter(Collider other)
+    {
+        if (_isCollected)
+            return;
+
+        HeroMan otherWind = other.gameObject.GetComponent<HeroMan>();
+
+        if (otherWind == null)
+            return;
+
+        _isCollected = true;
+        _controller.OnPrizeTimeCollected(AddTime);
+
+        Anim.SetTrigger("Float");
+    }
+}
