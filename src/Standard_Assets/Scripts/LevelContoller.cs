@@ -497,7 +497,7 @@ public class LevelContoller : MonoBehaviour
 
     public void SetActionArrowIdle()
     {
-        PanelAction.TouchMove(MoveDirection.Idle);
+        PanelAction.TouchMove(MoveDirection.None);
     }
 
 

@@ -1,5 +1,4 @@
 using IxradexFramework.Helpers;
-using IxradexFramework.Log;
 
 using UnityEngine;
 using UnityEngine.UI;

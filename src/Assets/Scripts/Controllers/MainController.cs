@@ -1,7 +1,5 @@
 using IxradexFramework;
 using IxradexFramework.Helpers;
-using IxradexFramework.Audio;
-using IxradexFramework.Log;
 using Stores;
 
 using UnityEngine;

@@ -1,7 +1,5 @@
 using IxradexFramework;
 using IxradexFramework.Helpers;
-using IxradexFramework.Audio;
-using IxradexFramework.Log;
 using Stores;
 
 using UnityEngine;
@@ -339,6 +337,9 @@ public class MapController : MonoBehaviour
 	// Show rate panel
 	public void ShowRatePanel()
 	{
+        DisableMapControls();
+        SoundClickSmall();
+        PanelRate.Show();
 	}
 
 	// Hide rate panel

@@ -1,6 +1,4 @@
 using IxradexFramework.Helpers;
-using IxradexFramework.Audio;
-using IxradexFramework.Log;
 
 using UnityEngine;
 using UnityEngine.UI;

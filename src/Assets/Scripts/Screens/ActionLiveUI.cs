@@ -14,7 +14,7 @@ public class ActionLiveUI : MonoBehaviour
 
     public void RefreshLives()
     {
-        int livesAmount = RenlatiaLife.UserState.LivesLeft();
+        int livesAmount = DigoLife.UserState.LivesLeft();
         string timeStr = livesAmount.ToString();
 
         if (TimeTxt != null)

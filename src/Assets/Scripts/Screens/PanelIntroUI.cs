@@ -30,12 +30,12 @@ public class PanelIntroUI : MonoBehaviour
 
     public void InitLevelData()
     {
-        string levelTitle = string.Format("{0} {1}", RenlatiaLife.Language == GameLanguages.Russian ? "Уровень" : "Level", RenlatiaLife.UserState.LevelNumber + 1);
+        string levelTitle = string.Format("{0} {1}", DigoLife.Language == GameLanguages.Russian ? "Уровень" : "Level", DigoLife.UserState.LevelNumber + 1);
         string levelDesc = "-";
 
         if (_controller.Tutorial)
         {
-            if (RenlatiaLife.Language == GameLanguages.Russian)
+            if (DigoLife.Language == GameLanguages.Russian)
             {
                 levelTitle = "Обучение";
                 levelDesc = "учимся спасать";
@@ -50,9 +50,9 @@ public class PanelIntroUI : MonoBehaviour
             return;
         }
 
-        int level = RenlatiaLife.UserState.LevelNumber;
+        int level = DigoLife.UserState.LevelNumber;
 
-        if (RenlatiaLife.Language == GameLanguages.Russian)
+        if (DigoLife.Language == GameLanguages.Russian)
         {
             switch (level)
             {
@@ -75,7 +75,7 @@ public class PanelIntroUI : MonoBehaviour
             }
         }
 
-        if (RenlatiaLife.Language == GameLanguages.English)
+        if (DigoLife.Language == GameLanguages.English)
         {
             switch (level)
             {

@@ -50,7 +50,7 @@ public class PanelLoseUI : MonoBehaviour
         ExitBtn.UpdateLanguage();
 
         string title = "Поражение";
-        if (RenlatiaLife.Language == GameLanguages.English)
+        if (DigoLife.Language == GameLanguages.English)
         {
             title = "Lose";
         }
@@ -67,7 +67,7 @@ public class PanelLoseUI : MonoBehaviour
         if (descNum == 1)
         {
             desc = "закончилось время";
-            if (RenlatiaLife.Language == GameLanguages.English)
+            if (DigoLife.Language == GameLanguages.English)
             {
                 desc = "out of time";
             }
@@ -75,7 +75,7 @@ public class PanelLoseUI : MonoBehaviour
         if (descNum == 2)
         {
             desc = "пойман";
-            if (RenlatiaLife.Language == GameLanguages.English)
+            if (DigoLife.Language == GameLanguages.English)
             {
                 desc = "caught";
             }
@@ -83,7 +83,7 @@ public class PanelLoseUI : MonoBehaviour
         if (descNum == 3)
         {
             desc = "в ловушке";
-            if (RenlatiaLife.Language == GameLanguages.English)
+            if (DigoLife.Language == GameLanguages.English)
             {
                 desc = "in a trap";
             }

@@ -29,7 +29,7 @@ public class PanelPauseUI : MonoBehaviour
         ExitBtn.UpdateLanguage();
 
         string title = "ПАУЗА";
-        if (RenlatiaLife.Language == GameLanguages.English)
+        if (DigoLife.Language == GameLanguages.English)
         {
             title = "PAUSE";
         }

@@ -42,7 +42,7 @@ public class PanelTutorialUI : MonoBehaviour
         if (descNum == 1)
         {
             desc = "управляй зефиркой. проведи пальцем по дисплею - указывая направление, куда ему бежать";
-            if (RenlatiaLife.Language == GameLanguages.English)
+            if (DigoLife.Language == GameLanguages.English)
             {
                 desc = "manage zephyr. swipe your finger across the display - indicating the direction in which it run";
             }
@@ -50,7 +50,7 @@ public class PanelTutorialUI : MonoBehaviour
         if (descNum == 2)
         {
             desc = "можно заранее указать направление бега зефирки";
-            if (RenlatiaLife.Language == GameLanguages.English)
+            if (DigoLife.Language == GameLanguages.English)
             {
                 desc = "you can pre-specify the running direction of the zephyr";
             }
@@ -58,7 +58,7 @@ public class PanelTutorialUI : MonoBehaviour
         if (descNum == 3)
         {
             desc = "взаимодействуй с предметами. наступи на кнопку, чтобы открыть дверь слева";
-            if (RenlatiaLife.Language == GameLanguages.English)
+            if (DigoLife.Language == GameLanguages.English)
             {
                 desc = "interaction with objects. step on the button to open the door to the left";
             }
@@ -66,7 +66,7 @@ public class PanelTutorialUI : MonoBehaviour
         if (descNum == 4)
         {
             desc = "ты на верном пути. пройди все испытания и выручи своих новых друзей";
-            if (RenlatiaLife.Language == GameLanguages.English)
+            if (DigoLife.Language == GameLanguages.English)
             {
                 desc = "you are on the right way. pass all the tests and you will rescue new friends";
             }
@@ -74,7 +74,7 @@ public class PanelTutorialUI : MonoBehaviour
         if (descNum == 5)
         {
             desc = "необходимо собрать все три золотых ключа, чтобы открылся выход";
-            if (RenlatiaLife.Language == GameLanguages.English)
+            if (DigoLife.Language == GameLanguages.English)
             {
                 desc = "you must collect all three golden keys that opens exit";
             }
@@ -82,7 +82,7 @@ public class PanelTutorialUI : MonoBehaviour
         if (descNum == 6)
         {
             desc = "можно не отрывая пальца последовательно задавать команды - очень полезно на резких поворотах";
-            if (RenlatiaLife.Language == GameLanguages.English)
+            if (DigoLife.Language == GameLanguages.English)
             {
                 desc = "without lifting a finger, you set commands in series - very useful on sharp turns";
             }

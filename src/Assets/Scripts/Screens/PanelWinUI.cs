@@ -39,7 +39,7 @@ public class PanelWinUI : MonoBehaviour
         NextBtn.UpdateLanguage();
 
         string title = "Уровень пройден!";
-        if (RenlatiaLife.Language == GameLanguages.English)
+        if (DigoLife.Language == GameLanguages.English)
         {
             title = "Completed!";
         }

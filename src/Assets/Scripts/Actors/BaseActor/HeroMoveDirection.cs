@@ -1,0 +1,8 @@
+public enum HeroMoveDirection
+{
+    Idle,
+    Up,
+    Right,
+    Down,
+    Left
+}

@@ -1,0 +1,7 @@
+public enum LevelCheckpointDirection
+{
+    Up,
+    Right,
+    Down,
+    Left
+}

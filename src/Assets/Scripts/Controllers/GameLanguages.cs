@@ -1,0 +1,5 @@
+public enum GameLanguages
+{
+    Russian,
+    English
+}

@@ -1,0 +1,11 @@
+namespace IxradexFramework.Helpers
+{
+    public enum MoveDirection
+    {
+        None,
+        Up,
+        Right,
+        Down,
+        Left
+    }
+}

@@ -1,0 +1,6 @@
+public enum PrizeTimes
+{
+    Second5,
+    Second15,
+    Second30
+}
