@@ -22,6 +22,7 @@ namespace Digo.Tests
             Store.AnswerPaidForTest(false);
             DigoLife.ResetGame();
             DigoLife.UserState.LevelNumber = levelNumber;
+            DigoLife.SaveGame();
             DigoLife.SetLanguage(GameLanguages.Russian);
             DigoLife.SetSound(true);
             return new Host();
