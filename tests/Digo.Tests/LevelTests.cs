@@ -30,7 +30,7 @@ namespace Digo.Tests
             Assert.Contains("LevelCameraLogic CameraLogic at 20,8", play);
 
             DigoLife.SetLanguage(GameLanguages.English);
-            Assert.Contains("text DescTxt: first friend", host.Run("click PanelPauseUI.OnRestart", "back", "click PanelPauseUI.OnRestart", "show"));
+            Assert.Contains("text DescTxt: first friend", host.Run("back", "click PanelPauseUI.OnRestart", "show"));
         }
 
         [Fact]
