@@ -168,7 +168,7 @@ namespace UnityEngine
             }
         }
 
-        // Colliders touch when their circles meet in the ground plane (x, z)
+        // Colliders touch when their circles meet in the ground plane (x, z); two triggers never touch
         private static void Physics()
         {
             List<Collider> colliders = new List<Collider>();
@@ -184,7 +184,7 @@ namespace UnityEngine
                 {
                     Collider a = colliders[i];
                     Collider b = colliders[j];
-                    if (a.gameObject == b.gameObject || IsIgnored(a.gameObject.layer, b.gameObject.layer)) { continue; }
+                    if (a.gameObject == b.gameObject || (a.isTrigger && b.isTrigger) || IsIgnored(a.gameObject.layer, b.gameObject.layer)) { continue; }
                     Vector3 pa = a.transform.position;
                     Vector3 pb = b.transform.position;
                     float dx = pa.x - pb.x;

@@ -116,6 +116,17 @@ namespace Digo.Tests
             string closed = host.Run("wait 2", "show");
             Assert.Contains(door + " at 0,7 closed", closed);
             Assert.Contains("StopLogic_4 at 0,6 allows Down,Left", closed);
+
+            // A door's stop point on a key lets the waiting hero go once the door opens
+            host = Play.NewGame(0);
+            host.Run("click MainController.GoToMap", "click MapController.PlayLevel");
+            string stop = Put(host, "StopLogic 0 2");
+            string keyDoor = Put(host, "DoorLogic 0 2.5 CheckpointRef1=" + stop + " Checkpoint1DirOpen=Right");
+            Put(host, "GroundButtonLogic -4 0 Door1Ref=" + keyDoor + " Door1Times=1");
+            Put(host, "EnemyRunLogic -8 0 Directions=Down Speed=4");
+            string passed = host.Run("wait 1.7", "wait 1", "show");
+            Assert.Contains(keyDoor + " at 0,2.5 open", passed);
+            Assert.Contains("HeroMan HeroPref(Clone) at 0,5\n", passed);
         }
 
         [Fact]
