@@ -119,6 +119,7 @@ public class JumperLogic : MonoBehaviour
             {
                 _rotateTime = 0;
                 _inRotating = false;
+                _onUpdateAccess = true;
             }
 
             DoRotateDo();

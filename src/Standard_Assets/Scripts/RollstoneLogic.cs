@@ -20,7 +20,7 @@ public class RollstoneLogic : MonoBehaviour
 
     private Quaternion _destRot = Quaternion.identity;
     private Vector3 _targetRot = Vector3.zero;
-    private float _rotateSpeed = 10.2f;
+    private float _rotateSpeed = 612f; // degrees a second (10.2 a frame at 60 fps)
 
     private LevelContoller _controller;
 
@@ -118,7 +118,7 @@ public class RollstoneLogic : MonoBehaviour
         if (!_inGoing)
             return;
 
-        RotObject.transform.Rotate(new Vector3(1, 0, 0), _rotateSpeed);
+        RotObject.transform.Rotate(new Vector3(1, 0, 0), _rotateSpeed * Time.deltaTime);
 
     }
 
