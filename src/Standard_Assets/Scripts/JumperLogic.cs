@@ -15,7 +15,7 @@ public class JumperLogic : MonoBehaviour
     private float _rotateTime;
     private Quaternion _destRot = Quaternion.identity;
     private Vector3 _targetRot = Vector3.zero;
-    private float _rotateSpeed = 0.2f;
+    private float _rotateSpeed = 12f; // a second (0.2 a frame at 60 fps)
     
 	void Start ()
     {
@@ -62,7 +62,7 @@ public class JumperLogic : MonoBehaviour
     {
         Quaternion curRot = transform.rotation;
 
-        Quaternion nextRot = Quaternion.Slerp(curRot, _destRot, _rotateSpeed);
+        Quaternion nextRot = Quaternion.Slerp(curRot, _destRot, _rotateSpeed * Time.deltaTime);
 
         transform.eulerAngles = new Vector3(curRot.eulerAngles.x, nextRot.eulerAngles.y, curRot.eulerAngles.z);
     }
