@@ -23,16 +23,12 @@ public class LevelCameraLogic : MonoBehaviour
 
     public void UpdateCameraPos(HeroMan hero, bool withLerp)
     {
-        float tempZ = hero.transform.localPosition.z;
-        float basePosZ = tempZ + 2;
+        float basePosZ = hero.transform.localPosition.z + 2;
 
-        float tempX = hero.transform.localPosition.x;
-        float basePosX = tempX + 20;        
+        float basePosX = hero.transform.localPosition.x + 20;        
         basePosX = basePosX <= _camClampTopY ? _camClampTopY : basePosX;
         basePosX = basePosX >= _camClampBottomY ? _camClampBottomY : basePosX;
 
         gameObject.transform.localPosition = new Vector3(basePosX, _cameraPosition.y, basePosZ);
-
-        return;
    }
 }

@@ -54,17 +54,11 @@ public class DoorLogic : MonoBehaviour
 
         if (this.CheckpointRef1 != null)
         {
-			var dir1 = this.Checkpoint1DirOpen;
-			var status1 = this.Checkpoint1StateOpen;
-
-			this.CheckpointRef1.ChangeDirectionAccess(dir1, status1);
+			this.CheckpointRef1.ChangeDirectionAccess(this.Checkpoint1DirOpen, this.Checkpoint1StateOpen);
 		}
 		if (this.CheckpointRef2 != null)
 		{
-			var dir2 = this.Checkpoint2DirOpen;
-			var status2 = this.Checkpoint2StateOpen;
-
-			this.CheckpointRef2.ChangeDirectionAccess(dir2, status2);
+			this.CheckpointRef2.ChangeDirectionAccess(this.Checkpoint2DirOpen, this.Checkpoint2StateOpen);
 		}
 	}
 
@@ -79,17 +73,11 @@ public class DoorLogic : MonoBehaviour
 
 		if (this.CheckpointRef1 != null)
 		{
-			var dir1 = this.Checkpoint1DirOpen;
-			var status1 = !this.Checkpoint1StateOpen;
-
-			this.CheckpointRef1.ChangeDirectionAccess(dir1, status1);
+			this.CheckpointRef1.ChangeDirectionAccess(this.Checkpoint1DirOpen, !this.Checkpoint1StateOpen);
 		}
 		if (this.CheckpointRef2 != null)
 		{
-			var dir2 = this.Checkpoint2DirOpen;
-			var status2 = !this.Checkpoint2StateOpen;
-
-			this.CheckpointRef2.ChangeDirectionAccess(dir2, status2);
+			this.CheckpointRef2.ChangeDirectionAccess(this.Checkpoint2DirOpen, !this.Checkpoint2StateOpen);
 		}
 	}
 

@@ -55,8 +55,6 @@ public class HeroMan : MonoBehaviour, IEntityRunning
             dir == HeroMoveDirection.Down || this._canMoveDown,
             dir == HeroMoveDirection.Left || this._canMoveLeft);
 
-		var oldDir = this.MoveDirection;
-
 		this.MoveDirection = dir;
 
 		this.DoRunByDirection(pos);
@@ -257,8 +255,6 @@ public class HeroMan : MonoBehaviour, IEntityRunning
 			}
 			else // cannt move
 			{
-				Vector3 corPos = stopPos;
-
                 if (this._postJumpLanded == false)
                 {
                     if ((this._lastMoveDir == HeroMoveDirection.Right && this.MoveDirection == HeroMoveDirection.Left) ||
@@ -267,7 +263,7 @@ public class HeroMan : MonoBehaviour, IEntityRunning
                         (this._lastMoveDir == HeroMoveDirection.Down && this.MoveDirection == HeroMoveDirection.Up))
                     {
                         this.StopRun();
-						this.CorrectPosition(corPos);
+						this.CorrectPosition(stopPos);
 						return;
                     }
 
@@ -275,34 +271,34 @@ public class HeroMan : MonoBehaviour, IEntityRunning
                     {
 						this.RunToRight();
                         this._lastMoveDir = HeroMoveDirection.Right;
-						this.CorrectPosition(corPos);
+						this.CorrectPosition(stopPos);
 						return;
                     }
 					else if (this._lastMoveDir == HeroMoveDirection.Left && this._canMoveLeft == true)
                     {
 						this.RunToLeft();
                         this._lastMoveDir = HeroMoveDirection.Left;
-						this.CorrectPosition(corPos);
+						this.CorrectPosition(stopPos);
 						return;
                     }
 					else if (this._lastMoveDir == HeroMoveDirection.Up && this._canMoveUp == true)
                     {
 						this.RunToUp();
                         this._lastMoveDir = HeroMoveDirection.Up;
-						this.CorrectPosition(corPos);
+						this.CorrectPosition(stopPos);
 						return;
                     }
 					else if (this._lastMoveDir == HeroMoveDirection.Down && this._canMoveDown == true)
                     {
 						this.RunToDown();
                         this._lastMoveDir = HeroMoveDirection.Down;
-						this.CorrectPosition(corPos);
+						this.CorrectPosition(stopPos);
 						return;
                     }
 					else
 					{
 						this.StopRun();
-						this.CorrectPosition(corPos);
+						this.CorrectPosition(stopPos);
 						return;
 					}
                 }

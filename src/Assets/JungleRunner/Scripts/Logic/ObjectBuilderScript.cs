@@ -50,8 +50,7 @@ public class ObjectBuilderScript : MonoBehaviour
 
     public void ChangePositionUp()
     {
-        float x = Position.x - 2;
-        Position = new Vector2(x , Position.y);
+        Position = new Vector2(Position.x - 2, Position.y);
         Marker.SetPosition(Position);
     }
 
@@ -63,8 +62,7 @@ public class ObjectBuilderScript : MonoBehaviour
 
     public void ChangePositionDown()
     {
-        float x = Position.x + 2;
-        Position = new Vector2(x, Position.y);
+        Position = new Vector2(Position.x + 2, Position.y);
         Marker.SetPosition(Position);
     }
 
