@@ -30,18 +30,18 @@ public class JumperLogic : MonoBehaviour
 
     private Quaternion GetRotation()
     {
-        Quaternion veck = Quaternion.AngleAxis(00, new Vector3(0, 1, 0));
+        Quaternion rotation = Quaternion.AngleAxis(00, new Vector3(0, 1, 0));
 
         if (JumpDir == HeroMoveDirection.Up)
-            veck = Quaternion.AngleAxis(-90, new Vector3(0, 1, 0));
+            rotation = Quaternion.AngleAxis(-90, new Vector3(0, 1, 0));
         if (JumpDir == HeroMoveDirection.Right)
-            veck = Quaternion.AngleAxis(00, new Vector3(0, 1, 0));
+            rotation = Quaternion.AngleAxis(00, new Vector3(0, 1, 0));
         if (JumpDir == HeroMoveDirection.Down)
-            veck = Quaternion.AngleAxis(90, new Vector3(0, 1, 0));
+            rotation = Quaternion.AngleAxis(90, new Vector3(0, 1, 0));
         if (JumpDir == HeroMoveDirection.Left)
-            veck = Quaternion.AngleAxis(180, new Vector3(0, 1, 0));
+            rotation = Quaternion.AngleAxis(180, new Vector3(0, 1, 0));
 
-        return veck;
+        return rotation;
     }
        
 
@@ -90,11 +90,11 @@ public class JumperLogic : MonoBehaviour
         if (_inRotating)
             return;
 
-        HeroMan otherWind = collider.gameObject.GetComponent<HeroMan>();
-        if (otherWind != null)
+        HeroMan heroMan = collider.gameObject.GetComponent<HeroMan>();
+        if (heroMan != null)
         {
             Anim.SetTrigger("Jump");
-            otherWind.Jump(JumpDir, gameObject.transform.localPosition);
+            heroMan.Jump(JumpDir, gameObject.transform.localPosition);
         }
         else
         {

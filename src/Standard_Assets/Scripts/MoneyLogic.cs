@@ -22,9 +22,9 @@ public class MoneyLogic : MonoBehaviour {
         if (_isCollected)
             return;
 
-        HeroMan otherWind = other.gameObject.GetComponent<HeroMan>();
+        HeroMan heroMan = other.gameObject.GetComponent<HeroMan>();
 
-        if (otherWind == null)
+        if (heroMan == null)
             return;
 
         _isCollected = true;

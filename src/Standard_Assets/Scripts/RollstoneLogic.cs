@@ -37,9 +37,9 @@ public class RollstoneLogic : MonoBehaviour
 
     public void OnCollisionEnter(Collision collision)
     {
-        HeroMan otherWind = collision.collider.gameObject.GetComponent<HeroMan>();
+        HeroMan heroMan = collision.collider.gameObject.GetComponent<HeroMan>();
 
-        if (otherWind == null)
+        if (heroMan == null)
             return;
 
         _controller.OnHeroDie(3);
@@ -57,18 +57,18 @@ public class RollstoneLogic : MonoBehaviour
 
     private Quaternion GetRotation()
     {
-        Quaternion veck = Quaternion.AngleAxis(00, new Vector3(0, 1, 0));
+        Quaternion rotation = Quaternion.AngleAxis(00, new Vector3(0, 1, 0));
 
         if (_dir == HeroMoveDirection.Up)
-            veck = Quaternion.AngleAxis(-90, new Vector3(0, 1, 0));
+            rotation = Quaternion.AngleAxis(-90, new Vector3(0, 1, 0));
         if (_dir == HeroMoveDirection.Right)
-            veck = Quaternion.AngleAxis(00, new Vector3(0, 1, 0));
+            rotation = Quaternion.AngleAxis(00, new Vector3(0, 1, 0));
         if (_dir == HeroMoveDirection.Down)
-            veck = Quaternion.AngleAxis(90, new Vector3(0, 1, 0));
+            rotation = Quaternion.AngleAxis(90, new Vector3(0, 1, 0));
         if (_dir == HeroMoveDirection.Left)
-            veck = Quaternion.AngleAxis(180, new Vector3(0, 1, 0));
+            rotation = Quaternion.AngleAxis(180, new Vector3(0, 1, 0));
 
-        return veck;
+        return rotation;
     }
 
     public void SetDirection(HeroMoveDirection dir)

@@ -34,11 +34,11 @@ public class RollstoneStarterLogic : MonoBehaviour
         if (_rolled)
             return;
 
-        RollstoneLogic otherWind = other.gameObject.GetComponent<RollstoneLogic>();
+        RollstoneLogic rollstoneLogic = other.gameObject.GetComponent<RollstoneLogic>();
 
-        if (otherWind != null)
+        if (rollstoneLogic != null)
         {
-            otherWind.Stopped();
+            rollstoneLogic.Stopped();
             return;
         }
     }

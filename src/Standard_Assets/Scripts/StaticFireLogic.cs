@@ -21,9 +21,9 @@ public class StaticFireLogic : MonoBehaviour
         if (_isCollected)
             return;
 
-        HeroMan otherWind = other.gameObject.GetComponent<HeroMan>();
+        HeroMan heroMan = other.gameObject.GetComponent<HeroMan>();
 
-        if (otherWind == null)
+        if (heroMan == null)
             return;
 
         _isCollected = true;

@@ -15,16 +15,16 @@ public class ActionLiveUI : MonoBehaviour
     public void RefreshLives()
     {
         int livesAmount = DigoLife.UserState.LivesLeft();
-        string timeStr = livesAmount.ToString();
+        string livesStr = livesAmount.ToString();
 
         if (TimeTxt != null)
         {
-            TimeTxt.text = timeStr;
+            TimeTxt.text = livesStr;
         }
 
         if (TimeBackTxt != null)
         {
-            TimeBackTxt.text = timeStr;
+            TimeBackTxt.text = livesStr;
         }
     }
 }

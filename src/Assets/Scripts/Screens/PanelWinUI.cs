@@ -9,9 +9,9 @@ public class PanelWinUI : MonoBehaviour
 
     public SubstrateUI Substrate;
     public ImageButtonUI NextBtn;
-    private Image _restartBtnRenderer;
-    private Color _restartBtnColor;
-    private Color _restartBtnZeroColor;
+    private Image _nextBtnRenderer;
+    private Color _nextBtnColor;
+    private Color _nextBtnZeroColor;
 
     public Text TitleBackTxt;
     public Text TitleTxt;
@@ -27,9 +27,9 @@ public class PanelWinUI : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        _restartBtnRenderer = NextBtn.gameObject.GetComponent<Image>();
-        _restartBtnColor = _restartBtnRenderer.color;
-        _restartBtnZeroColor = new Color(_restartBtnColor.r, _restartBtnColor.g, _restartBtnColor.b, 0f);
+        _nextBtnRenderer = NextBtn.gameObject.GetComponent<Image>();
+        _nextBtnColor = _nextBtnRenderer.color;
+        _nextBtnZeroColor = new Color(_nextBtnColor.r, _nextBtnColor.g, _nextBtnColor.b, 0f);
     }
 
     public void Init(LevelContoller controller)
@@ -95,7 +95,7 @@ public class PanelWinUI : MonoBehaviour
                 _toShowAlpha = true;
                 _timeToShowButtons = 0f;
 
-                _restartBtnRenderer.color = _restartBtnZeroColor;
+                _nextBtnRenderer.color = _nextBtnZeroColor;
                 NextBtn.gameObject.SetActive(true);
             }
         }
@@ -109,7 +109,7 @@ public class PanelWinUI : MonoBehaviour
                 _toShowAlpha = false;
             }
 
-            _restartBtnRenderer.color = new Color(_restartBtnColor.r, _restartBtnColor.g, _restartBtnColor.b, _btnAlphaCurrent);
+            _nextBtnRenderer.color = new Color(_nextBtnColor.r, _nextBtnColor.g, _nextBtnColor.b, _btnAlphaCurrent);
         }
     }
 }
